@@ -7,7 +7,7 @@ public class IhenControler : MonoBehaviour
     /// Shared with TeleportControler: 0 means an oddity is shown this round, 1 means the corridor
     /// is normal.
     /// </summary>
-    public static int num0 = 1;
+    public static int normalRound = 1;
 
     [SerializeField]
     private Sprite[] exitNum;
@@ -54,9 +54,9 @@ public class IhenControler : MonoBehaviour
         {
 
             // Range's int upper bound is exclusive: 0 or 1, about half the rounds get an oddity.
-            num0 = UnityEngine.Random.Range(0, 2);
+            normalRound = UnityEngine.Random.Range(0, 2);
 
-            if (num0 == 0)
+            if (normalRound == 0)
             {
 
 
@@ -114,7 +114,7 @@ public class IhenControler : MonoBehaviour
 
         // This exit counts as right only when an oddity is present; otherwise the counter drops to
         // 0.
-        if (num0 == 0)
+        if (normalRound == 0)
         {
 
             // Cap at 8 keeps exitNum[exit] in range.
@@ -156,7 +156,7 @@ public class IhenControler : MonoBehaviour
             Delet();
             // Forces a normal corridor while the counter is 0, matching the empty roll in
             // IhenGenerate.
-            num0 = 1;
+            normalRound = 1;
 
         }//EXIT次第で変化するメソッ都群
 
@@ -167,7 +167,7 @@ public class IhenControler : MonoBehaviour
             // Color alpha runs 0..1, so this compares against 100 exactly.
             if (sr.color.a == 100)
             {
-                num0 = 0; // コネクターに接触（条件を満たした時）
+                normalRound = 0; // コネクターに接触（条件を満たした時）
             }
         }
         else

@@ -40,7 +40,7 @@ public class TeleportControler : MonoBehaviour
         StartCoroutine(FadeOut(2f)); // 2秒かけてフェードアウトするメソッド呼び出し
 
         // Opposite of the other exit: this one is right only when the corridor is normal.
-        if (IhenControler.num0 == 1)
+        if (IhenControler.normalRound == 1)
         {
 
             if (IhenControler.exit < 8)
@@ -63,7 +63,7 @@ public class TeleportControler : MonoBehaviour
     {
         // Once the count reaches 8 on a normal corridor this exit is hidden, leaving the other way
         // out.
-        if (IhenControler.exit == 8 && IhenControler.num0 == 1)
+        if (IhenControler.exit == 8 && IhenControler.normalRound == 1)
         {
             gameObject.SetActive(false);
         }

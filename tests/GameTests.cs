@@ -31,7 +31,7 @@ public class GameTests
         Look(Program.stage[2]).flipY = true;
     }
 
-    static void AssertRolled() => Assert.Equal(IhenControler.num0 == 0 ? 1 : 0, Odd().Count);
+    static void AssertRolled() => Assert.Equal(IhenControler.normalRound == 0 ? 1 : 0, Odd().Count);
 
     [Fact]
     public void TitleResetsTheCounterAndAClickLoadsTheCorridor()
@@ -82,17 +82,17 @@ public class GameTests
         Walk(1, 300);
         Assert.Equal(4, IhenControler.exit);
         AssertRolled();
-        IhenControler.num0 = 0;
+        IhenControler.normalRound = 0;
         Walk(1, 300);
         Assert.Equal(0, IhenControler.exit);
         IhenControler.exit = 8;
-        IhenControler.num0 = 1;
+        IhenControler.normalRound = 1;
         Program.wayOn.SendMessage("OnTriggerEnter2D");
         Assert.Equal(8, IhenControler.exit);
-        IhenControler.num0 = 0;
+        IhenControler.normalRound = 0;
         Walk(0, 1);
         Assert.True(Program.wayOn.activeSelf);
-        IhenControler.num0 = 1;
+        IhenControler.normalRound = 1;
         Walk(0, 1);
         Assert.False(Program.wayOn.activeSelf);
     }
@@ -102,17 +102,17 @@ public class GameTests
     {
         Corridor();
         IhenControler.exit = 3;
-        IhenControler.num0 = 0;
+        IhenControler.normalRound = 0;
         Stray();
         Walk(-1, 100);
         Assert.Equal(4, IhenControler.exit);
         AssertRolled();
         IhenControler.exit = 8;
-        IhenControler.num0 = 0;
+        IhenControler.normalRound = 0;
         Walk(-1, 100);
         Assert.Equal(8, IhenControler.exit);
         Assert.False(Program.stage[1].activeSelf);
-        IhenControler.num0 = 1;
+        IhenControler.normalRound = 1;
         Walk(-1, 100);
         Assert.Equal(0, IhenControler.exit);
         Assert.True(Program.stage[1].activeSelf);
@@ -135,7 +135,7 @@ public class GameTests
                 continue;
             }
             AssertRolled();
-            rounds.Add(IhenControler.num0);
+            rounds.Add(IhenControler.normalRound);
             oddities.UnionWith(Odd());
         }
         Assert.Equal(new[] { 0, 1 }, rounds.OrderBy(n => n));
@@ -147,15 +147,15 @@ public class GameTests
     {
         Corridor();
         IhenControler.exit = 5;
-        IhenControler.num0 = 0;
+        IhenControler.normalRound = 0;
         Walk(0, 1);
         Assert.Equal("5", Look(Program.sign).sprite.name);
-        Assert.Equal(0, IhenControler.num0);
+        Assert.Equal(0, IhenControler.normalRound);
         IhenControler.exit = 0;
         Look(Program.stage[3]).flipY = true;
         Walk(0, 1);
         Assert.Equal("0", Look(Program.sign).sprite.name);
-        Assert.Equal(1, IhenControler.num0);
+        Assert.Equal(1, IhenControler.normalRound);
         Assert.Empty(Odd());
     }
 
