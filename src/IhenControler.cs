@@ -130,7 +130,7 @@ public class IhenControler : MonoBehaviour
         {
 
             exit = 0;
-            stage[1].gameObject.SetActive(true);
+            stage[1].SetActive(true);
 
         }//０にする
 

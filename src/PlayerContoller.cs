@@ -17,7 +17,6 @@ public class PlayerContoller : MonoBehaviour
 
     void Start()
     {
-        Transform tsf = GetComponent<Transform>();
         // The same start point the trigger sends the player back to.
         transform.position = new Vector3(-10, -0.8f, 0);
         _rb2D = GetComponent<Rigidbody2D>();

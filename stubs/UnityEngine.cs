@@ -129,7 +129,6 @@ namespace UnityEngine
         public readonly List<Component> components = new List<Component>();
         public int layer;
         public bool activeSelf { get; private set; } = true;
-        public GameObject gameObject => this;
         public Transform transform;
 
         public GameObject() { transform = AddComponent<Transform>(); }
